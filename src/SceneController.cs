@@ -163,10 +163,11 @@ public class SceneController : MonoBehaviour
             GameManager.gameManager.gameState = GameManager.GameStates.INTRO_STATE;
         }
 
-        // The flag overrides only which scene loads; the game state set above still applies.
+        // The flag overrides which scene loads; Title is entered IDLE.
         if (returnToTitle)
         {
             returnToTitle = false;
+            GameManager.gameManager.gameState = GameManager.GameStates.IDLE;
             SceneManager.LoadScene("Title");
         }
         else
@@ -174,7 +175,9 @@ public class SceneController : MonoBehaviour
             SceneManager.LoadScene(GameManager.gameManager.nextSceneName);
         }
 
-        // Back to setup so the fade screen of the new scene is found again.
+        // Back to setup so the fade screen of the new scene is found again, with a fresh fade.
+        timing = 0;
+        gameStart = false;
         fadeSceneState = FadeSceneState.SETUP_SCENE_STATE;
     }
 

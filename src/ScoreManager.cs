@@ -82,7 +82,10 @@ public class ScoreManager : MonoBehaviour
 
     private void ResetMinorScore()
     {
-
+        ActionScorePoint = 0;
+        CoinBonusPoint = 0;
+        FantasyPoint = 0;
+        FinishGamePoint = 0;
     }
 
     public void ResetMainScore()
@@ -181,15 +184,13 @@ public class ScoreManager : MonoBehaviour
 
     public void CoinPickupScoreBonus(int score)
     {
-        GameObject action = new GameObject();
         // Only a value of 20 creates the coin popup.
         switch (score)
         {
             case 20:
-                action = Instantiate(CoinSmallUI, ScoreLayoutGroup.transform);
+                EventActions.Add(Instantiate(CoinSmallUI, ScoreLayoutGroup.transform));
                 break;
         }
-        EventActions.Add(action);
     }
 
     public void ResetCoinsPicked()
@@ -222,7 +223,7 @@ public class ScoreManager : MonoBehaviour
 
     /// <summary>
     /// StartScore keeps the total before this hole. Total 100 with Action 50 and Coin 20 gives
-    /// Start 100 and Total 170. The buckets are not reset here.
+    /// Start 100 and Total 170. The buckets are emptied once folded in.
     /// </summary>
     public void UpdateCurrentScore()
     {
@@ -231,6 +232,7 @@ public class ScoreManager : MonoBehaviour
         TotalScore += CoinBonusPoint;
         TotalScore += FantasyPoint;
         TotalScore += FinishGamePoint;
+        ResetMinorScore();
     }
 
 
