@@ -12,18 +12,13 @@ namespace UnityEngine
     public class Object
     {
         internal static List<Object> all = new List<Object>();
-        private string objectName;
 
         public Object()
         {
             all.Add(this);
         }
 
-        public virtual string name
-        {
-            get { return objectName; }
-            set { objectName = value; }
-        }
+        public string name { get; set; }
 
         public static void Destroy(Object obj)
         {
@@ -32,10 +27,6 @@ namespace UnityEngine
             if (gameObject != null)
             {
                 gameObject.transform.SetParent(null);
-                foreach (Transform child in gameObject.transform.Cast<Transform>().ToList())
-                {
-                    Destroy(child.gameObject);
-                }
                 all.RemoveAll(o => gameObject.components.Contains(o));
             }
             else if (obj is Component)
@@ -72,10 +63,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -116,11 +103,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
 
-        public override string name
-        {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
+        public new string name { get { return gameObject.name; } }
 
         public T GetComponent<T>()
         {
@@ -303,8 +286,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Plays Unity's part in a frame: Awake once, then Start once, then Update, for the
-    /// MonoBehaviours of active objects by DefaultExecutionOrder and then by creation.
+    /// One frame: Awake once, then Start once, then Update, for the MonoBehaviours of active
+    /// objects by DefaultExecutionOrder, then by creation.
     /// </summary>
     public static class PlayerLoop
     {
