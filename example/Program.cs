@@ -27,8 +27,8 @@ public static class Program
         toMainMenu.AddComponent<ToMainMenuPanel>();
 
         GameObject managers = new GameObject("Managers");
-        managers.AddComponent<GameManager>();
         managers.AddComponent<SceneController>();
+        managers.AddComponent<GameManager>();
         ScoreManager scoreManager = managers.AddComponent<ScoreManager>();
         scoreManager.FirstHitScore = Popup("Level", 50);
         scoreManager.CoinSmallUI = Popup("Coin", 20);

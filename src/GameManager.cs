@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The game state and the picked course, kept across scene loads. It updates before
-/// SceneController, so that ReturnToTitle's IDLE and fade-out are seen together.
+/// The game state and the picked course, kept across scene loads.
 /// </summary>
-[DefaultExecutionOrder(-1)]
 public class GameManager : MonoBehaviour
 {
     public static GameManager gameManager;

@@ -45,9 +45,10 @@ public class SceneController : MonoBehaviour
     private void Update()
     {
         // While the game is IDLE, this runs every frame: it resets the fade timer and start flag,
-        // clears the queued scene name and returns to setup.
+        // clears the queued scene name and returns to setup. A queued return to Title is left to
+        // fade out.
         GameManager.GameStates gameState = GameManager.gameManager.gameState;
-        if (gameState == GameManager.GameStates.IDLE)
+        if (gameState == GameManager.GameStates.IDLE && !returnToTitle)
         {
             timing = 0;
             gameStart = false;

@@ -79,8 +79,8 @@ public class CourseTests
     }
 
     [Theory]
-    [InlineData("Title", 3, "FinishGame", GameManager.GameStates.IDLE)]
-    [InlineData("Preloader", 2, "Advertisement", GameManager.GameStates.IDLE)]
+    [InlineData("Title", 3, "FinishGame", GameManager.GameStates.SETUP_MENU_STATE)]
+    [InlineData("Preloader", 2, "Advertisement", GameManager.GameStates.SETUP_MENU_STATE)]
     [InlineData("Stage2", 3, "Stage2", GameManager.GameStates.INTRO_STATE)]
     public void FadeOutLoadsTheNextScene(string sceneName, int court, string loaded, GameManager.GameStates state)
     {
@@ -171,7 +171,7 @@ public class CourseTests
         Assert.Equal(0, score.TotalScore);
         Frames(4);
         Assert.Equal("Title", ActiveScene);
-        Assert.Equal(GameManager.GameStates.IDLE, game.gameState);
+        Assert.Equal(GameManager.GameStates.SETUP_MENU_STATE, game.gameState);
     }
 
     [Fact]

@@ -275,19 +275,9 @@ namespace UnityEngine
     {
     }
 
-    public class DefaultExecutionOrder : Attribute
-    {
-        public int order;
-
-        public DefaultExecutionOrder(int order)
-        {
-            this.order = order;
-        }
-    }
-
     /// <summary>
     /// One frame: Awake once, then Start once, then Update, for the MonoBehaviours of active
-    /// objects by DefaultExecutionOrder, then by creation.
+    /// objects in creation order.
     /// </summary>
     public static class PlayerLoop
     {
@@ -298,8 +288,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.timeSinceLevelLoad += deltaTime;
-            List<MonoBehaviour> behaviours = Object.all.OfType<MonoBehaviour>()
-                .OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
+            List<MonoBehaviour> behaviours = Object.all.OfType<MonoBehaviour>().ToList();
             Call(behaviours, "Awake", awoken);
             Call(behaviours, "Start", started);
             Call(behaviours, "Update", null);
