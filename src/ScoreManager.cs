@@ -142,30 +142,30 @@ public class ScoreManager : MonoBehaviour
     {
         // Fixed bonus per stage Score: -3 gives 300, down to 4 giving 5. Any other value sets
         // ActionScorePoint to 0, wiping points already gathered.
-        switch (GameManager.gameManager.stagesSelected[GameManager.gameManager.currentStageIndex].Score.ToString())
+        switch (GameManager.gameManager.stagesSelected[GameManager.gameManager.currentStageIndex].Score)
         {
-            case "-3":
+            case -3:
                 ActionScorePoint += 300;
                 break;
-            case "-2":
+            case -2:
                 ActionScorePoint += 200;
                 break;
-            case "-1":
+            case -1:
                 ActionScorePoint += 100;
                 break;
-            case "0":
+            case 0:
                 ActionScorePoint += 50;
                 break;
-            case "1":
+            case 1:
                 ActionScorePoint += 20;
                 break;
-            case "2":
+            case 2:
                 ActionScorePoint += 15;
                 break;
-            case "3":
+            case 3:
                 ActionScorePoint += 10;
                 break;
-            case "4":
+            case 4:
                 ActionScorePoint += 5;
                 break;
             default:
