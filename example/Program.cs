@@ -54,7 +54,7 @@ public static class Program
         return popup;
     }
 
-    private static void Frames(int count)
+    public static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
         {

@@ -39,14 +39,6 @@ public class CourseTests
         get { return SceneManager.GetActiveScene().name; }
     }
 
-    private static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            PlayerLoop.Frame(0.25f);
-        }
-    }
-
     private void Queue(string sceneName, int court)
     {
         game.stagesSelected.Add(new Stage { CourtIndex = court });
@@ -65,7 +57,7 @@ public class CourseTests
         Assert.Equal(GameManager.GameStates.SETUP_MENU_STATE, game.gameState);
         Assert.Equal(0, score.TotalScore);
         Assert.True(game.manageScoreReady);
-        Frames(4);
+        Program.Frames(4);
         Assert.Equal(0, fade.alpha);
         Assert.True(scene.gameStart);
     }
@@ -86,7 +78,7 @@ public class CourseTests
     {
         game.selectedCourtName = "Court";
         Queue(sceneName, court);
-        Frames(4);
+        Program.Frames(4);
         Assert.Equal(loaded, ActiveScene);
         Assert.Equal(state, game.gameState);
         Assert.Equal(loaded == "FinishGame", game.selectedCourtName == string.Empty);
@@ -95,14 +87,14 @@ public class CourseTests
     [Fact]
     public void EveryFadeOutTakesTheFullDuration()
     {
-        Frames(5);
+        Program.Frames(5);
         Queue("Stage1", 1);
-        Frames(4);
+        Program.Frames(4);
         Assert.False(scene.gameStart);
         Queue("Stage2", 1);
-        Frames(3);
+        Program.Frames(3);
         Assert.Equal("Stage1", ActiveScene);
-        Frames(1);
+        Program.Frames(1);
         Assert.Equal("Stage2", ActiveScene);
     }
 
@@ -113,7 +105,7 @@ public class CourseTests
         PlayerPrefs.SetInt("Court2", 0);
         scene.CompleteLevel();
         Assert.Equal(1, PlayerPrefs.GetInt("Court2"));
-        Frames(4);
+        Program.Frames(4);
         Assert.Equal("Advertisement", ActiveScene);
     }
 
@@ -165,11 +157,11 @@ public class CourseTests
         Assert.Equal(new Vector3(0, -600, 0), panel.transform.localPosition);
 
         Queue("Stage1", 1);
-        Frames(4);
+        Program.Frames(4);
         score.TotalScore = 120;
         panel.ToMainMenu();
         Assert.Equal(0, score.TotalScore);
-        Frames(4);
+        Program.Frames(4);
         Assert.Equal("Title", ActiveScene);
         Assert.Equal(GameManager.GameStates.SETUP_MENU_STATE, game.gameState);
     }
@@ -178,7 +170,7 @@ public class CourseTests
     public void HolePopupsAreFoldedOnceAndUnknownOnesAddNothing()
     {
         Queue("Stage1", 1);
-        Frames(4);
+        Program.Frames(4);
         Transform layout = GameObject.Find("MainUI").transform.GetChild(0).GetChild(0);
         Assert.Same(layout.gameObject, score.ScoreLayoutGroup);
         score.TotalScore = 100;
